@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface PlayGamesManagerListener
+{
+	void OnSignIn(bool success);
+}
