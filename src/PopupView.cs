@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupView : MonoBehaviour
+{
+	public void OnRatePopUp ()
+	{
+		GetComponent<Animator> ().Play ("RatePopup.PopupShow");
+	}
+}
