@@ -67,7 +67,7 @@ public static class Scenes
 		return new Vector3 (column + 0.5f, 0f, row + 0.5f);
 	}
 
-	static Block MakeBlock (string name, int column, int row)
+	public static Block MakeBlock (string name, int column, int row)
 	{
 		GameObject root = Make (name, null, Cell (column, row), typeof(Rigidbody), typeof(Block));
 		Block block = root.GetComponent<Block> ();

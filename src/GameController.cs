@@ -216,10 +216,9 @@ public class GameController : MonoBehaviour
 								// step per frame.
 								targetPos = new Vector3(Mathf.Clamp(targetPos.x, -1.0f, 1.0f), Mathf.Clamp(targetPos.y, -1.0f, 1.0f), Mathf.Clamp(targetPos.z, -1.0f, 1.0f));
 
-								// Equal x and z (most often both 0) are skipped, which rules out
-								// diagonal steps of one cell on each axis, and also no move at
-								// all.
-								if (!Mathf.Approximately(targetPos.x,targetPos.z) )
+								// Equal absolute x and z are skipped, which rules out diagonal
+								// steps of one cell on each axis, and also no move at all.
+								if (!Mathf.Approximately(Mathf.Abs(targetPos.x), Mathf.Abs(targetPos.z)))
 									_controller._blockSelected.DragTo(targetPos);
 							}
 							else

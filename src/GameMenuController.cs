@@ -302,10 +302,10 @@ public class GameMenuController : MenuController
 		_coinsResizerText.text = string.Empty + coin;
 		_coinsText.text = string.Empty + coin;
 
-		// endLevelCoin is built but never used; only the number is shown.
+		// The end-level text shows the coins earned in place of XX.
 		string endLevelCoin = _endLevelCoinText.text;
 		endLevelCoin = endLevelCoin.Replace("XX", coinEarned.ToString());
-		_endLevelCoinText.text = coinEarned.ToString();
+		_endLevelCoinText.text = endLevelCoin;
 
 		// The end state is entered last, so the coins are read before this level is marked as won.
 		_gameController.SetState((int)GameValue.GAME_STATE.GAME_STATE_END);

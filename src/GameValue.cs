@@ -56,9 +56,9 @@ public class GameValue
     public static int hintsCoinPrice = 125;
     public static int chapterUnlockCoinPrice = 0;
     /// <summary>
-    /// Zero, so a finished rewarded video adds no coins.
+    /// Coins for a finished rewarded video, as videoAdsFinishMessage promises.
     /// </summary>
-    public static int adsCoinPrize = 0;
+    public static int adsCoinPrize = 250;
 
 	/// <summary>
 	/// Indexed by chapter number, so entry 0 is padding and chapter 1 maps to index 1.

@@ -45,4 +45,42 @@ public abstract class SceneTest : IDisposable
 	{
 		return GameObject.Find (name).GetComponent<T> ();
 	}
+
+	/// <summary>
+	/// The top of a grid cell, where the pointer grabs a block.
+	/// </summary>
+	protected static Vector3 Top (int column, int row)
+	{
+		return Scenes.Cell (column, row) + Vector3.up;
+	}
+
+	protected static Vector2 Pixel (Vector3 world)
+	{
+		return Camera.main.WorldToScreenPoint (world);
+	}
+
+	/// <summary>
+	/// The mouse button held or released over a world point, for one frame.
+	/// </summary>
+	protected static void Mouse (Vector3 world, bool held)
+	{
+		Input.SetMouse (Pixel (world), held);
+		Engine.Frame ();
+	}
+
+	protected static void Drag (Vector3 from, Vector3 to)
+	{
+		Mouse (from, true);
+		Mouse (to, true);
+		Mouse (to, false);
+		Engine.Frames (20);
+	}
+
+	protected static void DoubleTap (Vector3 world)
+	{
+		Mouse (world, true);
+		Mouse (world, false);
+		Mouse (world, true);
+		Mouse (world, false);
+	}
 }
