@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -31,6 +32,7 @@ public abstract class SceneTest : IDisposable
 		Advertisement.__ready = true;
 		Advertisement.__result = ShowResult.Finished;
 		Application.isEditor = false;
+		Application.installMode = ApplicationInstallMode.Store;
 		PlayGamesPlatform.__refuseSignIn = false;
 		PlayGamesPlatform.Instance.SignOut ();
 		PlayGamesPlatform.Instance._reports.Clear ();
@@ -41,9 +43,19 @@ public abstract class SceneTest : IDisposable
 		File.Delete (_prefsFile);
 	}
 
+	/// <summary>
+	/// A component of the named object, active or not.
+	/// </summary>
 	protected static T Find<T> (string name)
 	{
-		return GameObject.Find (name).GetComponent<T> ();
+		return Engine.objects.First (o => o.name == name).GetComponent<T> ();
+	}
+
+	protected static string State (string animatorObject, string layer)
+	{
+		string state;
+		Find<Animator> (animatorObject)._states.TryGetValue (layer, out state);
+		return state;
 	}
 
 	/// <summary>
