@@ -21,8 +21,8 @@ public class SceneLoader : MonoBehaviour
 
 	public void LoadSceneAsync ()
 	{
-		// Runs AsyncTest, which loads no scene.
-		StartCoroutine (AsyncTest ());
+		// Runs AsyncCheck, which loads the main menu.
+		StartCoroutine (AsyncCheck ());
 	}
 
 	IEnumerator AsyncCheck ()
