@@ -13,6 +13,7 @@ public class PlayGamesManager
 {
 	// 외부 api의 처리에 따라 다음 처리를 하기 위해 api가 끝날 때 까지 대기할 수 있도록 플래그가 필요
 	private bool _waitingLogin;
+	private System.Collections.Generic.List<PlayGamesManagerListener> _listenerList = new System.Collections.Generic.List<PlayGamesManagerListener>();
 
 	// 플레이어가 로그인/로그아웃 했는지 PlayerPrefs에 기록한다.
 
@@ -43,6 +44,7 @@ public class PlayGamesManager
 	/// </summary>
 	public void AddListener (PlayGamesManagerListener listener)
 	{
+		_listenerList.Add (listener);
 	}
 
 	/// <summary>
@@ -50,6 +52,7 @@ public class PlayGamesManager
 	/// </summary>
 	public void RemoveListener (PlayGamesManagerListener listener)
 	{
+		_listenerList.Remove (listener);
 	}
 
 	public void SignIn ()
@@ -77,6 +80,9 @@ public class PlayGamesManager
 					}
 					PlayerPrefs.Save ();
 					_waitingLogin = false;
+					foreach (PlayGamesManagerListener listener in _listenerList.ToArray ()) {
+						listener.OnSignIn (success);
+					}
 				});
 			}
 		}
@@ -87,7 +93,7 @@ public class PlayGamesManager
 		// Sign-out is skipped while a sign-in is still pending.
 		if (Social.Active.localUser.authenticated && !_waitingLogin) {
 			((PlayGamesPlatform)Social.Active).SignOut ();
-			PlayerPrefs.SetInt ("autologin", 1);
+			PlayerPrefs.SetInt ("autologin", 0);
 			PlayerPrefs.Save ();
 		}
 	}
