@@ -18,10 +18,18 @@ public static class Program
 	public static void Main (string[] args)
 	{
 		PlayerPrefs.Load (Path.Combine (AppContext.BaseDirectory, "PlayerPrefs.txt"));
-		Scenes.Open (args.Length > 0 ? args [0] : "MainMenu");
+		Play (args.Length > 0 ? args [0] : "MainMenu", Console.In);
+	}
+
+	/// <summary>
+	/// Opens the scene, then runs each command line of the input.
+	/// </summary>
+	public static void Play (string sceneName, TextReader input)
+	{
+		Scenes.Open (sceneName);
 		Console.WriteLine ("scene " + SceneManager.GetActiveScene ().name);
 		string line;
-		while ((line = Console.ReadLine ()) != null)
+		while ((line = input.ReadLine ()) != null)
 		{
 			string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length > 0)
@@ -77,7 +85,7 @@ public static class Program
 	/// Calls a public method of the named object or of one of its components, as a UI button or
 	/// an animation event does.
 	/// </summary>
-	public static string Call (string objectName, string methodName, string argument)
+	static string Call (string objectName, string methodName, string argument)
 	{
 		GameObject target = Engine.objects.FirstOrDefault (o => o.name == objectName);
 		if (target == null)
