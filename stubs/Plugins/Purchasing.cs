@@ -8,27 +8,17 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable,
-		NonConsumable,
-		Subscription
+		Consumable
 	}
 
 	public enum PurchaseProcessingResult
 	{
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		PaymentDeclined
 	}
 
 	public enum InitializationFailureReason
@@ -144,7 +134,7 @@ namespace UnityEngine.Purchasing
 	{
 		internal ProductCollection _products = new ProductCollection ();
 
-		public static ConfigurationBuilder Instance (IPurchasingModule first, params IPurchasingModule[] rest)
+		public static ConfigurationBuilder Instance (IPurchasingModule first)
 		{
 			return new ConfigurationBuilder ();
 		}

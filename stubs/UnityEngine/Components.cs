@@ -76,12 +76,8 @@ namespace UnityEngine
 
 	public enum ApplicationInstallMode
 	{
-		Unknown,
 		Store,
-		DeveloperBuild,
-		Adhoc,
-		Enterprise,
-		Editor
+		DeveloperBuild
 	}
 
 	/// <summary>

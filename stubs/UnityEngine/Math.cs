@@ -24,11 +24,6 @@ namespace UnityEngine
 		{
 			return new Vector2 (v.x, v.y);
 		}
-
-		public override string ToString ()
-		{
-			return string.Format ("({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -72,11 +67,6 @@ namespace UnityEngine
 		public static Vector3 operator - (Vector3 a, Vector3 b)
 		{
 			return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
-		}
-
-		public static Vector3 operator - (Vector3 a)
-		{
-			return new Vector3 (-a.x, -a.y, -a.z);
 		}
 
 		public static Vector3 operator * (Vector3 a, float d)
@@ -327,10 +317,5 @@ namespace UnityEngine
 		public static Color red { get { return new Color (1f, 0f, 0f); } }
 
 		public static Color cyan { get { return new Color (0f, 1f, 1f); } }
-
-		public override string ToString ()
-		{
-			return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return _parent; } set { SetParent (value); } }
+		public Transform parent { get { return _parent; } }
 
 		public void SetParent (Transform parent, bool worldPositionStays = true)
 		{
@@ -39,7 +39,7 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse (_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale (_parent.lossyScale, localScale); } }
 
