@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Xunit;
 
@@ -7,12 +6,7 @@ public class ExampleTests : SceneTest
 	[Fact]
 	public void TypedCommandsDragABlockOntoItsSwitchAndCallMethods ()
 	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter ();
-		Console.SetOut (output);
-		Program.Play ("Level0101", new StringReader ("point 1.5 1 0.5\ndown 705 448\nmove 702 497\nup\nframes 20\ncall GameMenuController SetBackKeyAction Pause.Pause\nkey escape\nshow\n"));
-		Console.SetOut (console);
-		string text = output.ToString ();
+		string text = Output (() => Program.Play ("Level0101", new StringReader ("point 1.5 1 0.5\ndown 705 448\nmove 702 497\nup\nframes 20\ncall GameMenuController SetBackKeyAction Pause.Pause\nkey escape\nshow\n")));
 		Assert.Contains ("pixel 702 497", text);
 		Assert.Contains ("BlockA at (1.5, 0.0, 0.5) turn 0", text);
 		Assert.Contains ("called GameMenuController.SetBackKeyAction Pause.Pause", text);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.iOS;
 using UnityEngine.Purchasing;
@@ -15,11 +14,6 @@ public class MainMenuTests : SceneTest
 	{
 		Scenes.Open ("MainMenu");
 		_menu = Find<MainMenuController> ("MainMenuController");
-	}
-
-	static string Text (string name)
-	{
-		return Find<Text> (name).text;
 	}
 
 	[Fact]
@@ -163,12 +157,10 @@ public class MainMenuTests : SceneTest
 		Assert.False (PlayerPrefs.HasKey ("CinematicPlay"));
 		Assert.Equal (2, SceneManager.sceneCount);
 		Find<CinematicController> ("CinematicController").SetBackKeyAction ("Base Layer.Skip");
-		Input.PressKey (KeyCode.Escape);
-		Engine.Frame ();
+		Escape ();
 		Assert.Equal ("Base Layer.Skip", State ("CinematicController", "Base Layer"));
 		Find<Animator> ("CinematicController")._states.Clear ();
-		Input.PressKey (KeyCode.Escape);
-		Engine.Frame ();
+		Escape ();
 		Assert.Null (State ("CinematicController", "Base Layer"));
 
 		Find<ScreenFader> ("ScreenFader").ExecuteLoadLevel ();
@@ -188,13 +180,9 @@ public class MainMenuTests : SceneTest
 	[Fact]
 	public void TrackerLogsTheSceneThroughAnalytics ()
 	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter ();
-		Console.SetOut (output);
-		Scenes.Open ("MainMenu");
-		Console.SetOut (console);
-		Assert.Contains ("Analytics: start session", output.ToString ());
-		Assert.Contains ("Analytics: screen MainMenu", output.ToString ());
+		string output = Output (() => Scenes.Open ("MainMenu"));
+		Assert.Contains ("Analytics: start session", output);
+		Assert.Contains ("Analytics: screen MainMenu", output);
 	}
 
 	[Fact]

@@ -19,17 +19,6 @@ public class MenuTests : SceneTest
 		_menu = Find<GameMenuController> (GameValue.gameMenuController);
 	}
 
-	static string Text (string name)
-	{
-		return Find<Text> (name).text;
-	}
-
-	static void Escape ()
-	{
-		Input.PressKey (KeyCode.Escape);
-		Engine.Frame ();
-	}
-
 	[Fact]
 	public void PauseStopsBlockInputAndDeselectsUntilResume ()
 	{

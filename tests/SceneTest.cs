@@ -51,6 +51,33 @@ public abstract class SceneTest : IDisposable
 		return Engine.objects.First (o => o.name == name).GetComponent<T> ();
 	}
 
+	protected static string Text (string name)
+	{
+		return Find<UnityEngine.UI.Text> (name).text;
+	}
+
+	protected static void Escape ()
+	{
+		Input.PressKey (KeyCode.Escape);
+		Engine.Frame ();
+	}
+
+	/// <summary>
+	/// What the action prints.
+	/// </summary>
+	protected static string Output (Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter ();
+		Console.SetOut (output);
+		try {
+			action ();
+		} finally {
+			Console.SetOut (console);
+		}
+		return output.ToString ();
+	}
+
 	protected static string State (string animatorObject, string layer)
 	{
 		string state;
