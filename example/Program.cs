@@ -68,6 +68,23 @@ public static class Program
 			Console.WriteLine (Call (words [1], words [2], words.Length > 3 ? words [3] : null));
 			Engine.Frame ();
 			break;
+		case "scroll":
+			Console.WriteLine (Call (words [1], "StartDrag", null));
+			RectTransform content = Engine.objects.Where (o => o.name == words [1]).Select (o => o.GetComponent<RectTransform> ()).FirstOrDefault ();
+			if (content != null)
+				content.anchoredPosition = new Vector2 (content.anchoredPosition.x + Number (words [2]), content.anchoredPosition.y);
+			Engine.Frame ();
+			Console.WriteLine ("moved " + words [1] + " by " + words [2]);
+			Console.WriteLine (Call (words [1], "EndDrag", null));
+			break;
+		case "touch":
+			Touch[] touches = new Touch[(words.Length - 1) / 3];
+			for (int i = 0; i < touches.Length; i++)
+				touches [i] = new Touch { phase = Enum.Parse<TouchPhase> (words [3 * i + 1], true), position = new Vector2 (Number (words [3 * i + 2]), Number (words [3 * i + 3])) };
+			Input.SetTouches (touches);
+			Engine.Frame ();
+			Console.WriteLine (touches.Length == 0 ? "touches lifted" : "touches " + string.Join (", ", touches.Select (t => t.phase + " at " + t.position.x + " " + t.position.y)));
+			break;
 		case "point":
 			Vector3 pixel = Camera.main.WorldToScreenPoint (new Vector3 (Number (words [1]), Number (words [2]), Number (words [3])));
 			Console.WriteLine ("pixel " + Math.Round (pixel.x) + " " + Math.Round (pixel.y));
@@ -76,7 +93,7 @@ public static class Program
 			Show ();
 			break;
 		default:
-			Console.WriteLine ("commands: frames N, down X Y, move X Y, up, key escape, call OBJECT METHOD [ARG], point X Y Z, show");
+			Console.WriteLine ("commands: frames N, down X Y, move X Y, up, key escape, call OBJECT METHOD [ARG], scroll OBJECT DX, touch [PHASE X Y]..., point X Y Z, show");
 			break;
 		}
 	}

@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The game's scenes, built in code from plain boxes with no art, their fields set as the
 /// Inspector would set them. Registered in build order: MainMenu, Cinematic, Level0101 to
-/// Level0109 and Level0201 to Level0209, every level with the same layout.
+/// Level0109 and Level0201 to Level0209, every level with the same layout; in chapter 2 BlockA
+/// casts a shadow.
 /// </summary>
 public static class Scenes
 {
@@ -27,7 +28,7 @@ public static class Scenes
 			SceneManager.AddToBuildSettings ("Cinematic", BuildCinematic);
 			for (int chapter = 1; chapter <= 2; chapter++)
 				for (int level = 1; level <= 9; level++)
-					SceneManager.AddToBuildSettings ("Level" + chapter.ToString ("D2") + level.ToString ("D2"), BuildLevel);
+					SceneManager.AddToBuildSettings ("Level" + chapter.ToString ("D2") + level.ToString ("D2"), chapter == 1 ? BuildLevel : BuildShadowLevel);
 		}
 		SceneManager.LoadScene (sceneName);
 		Engine.Frame ();
@@ -140,6 +141,17 @@ public static class Scenes
 		MakeTracker ();
 	}
 
+	/// <summary>
+	/// The level with a shadow on BlockA: a trigger one cell toward -x, on the default layer so
+	/// that it blocks no move and no ray. BlockA's switch counts only while a block is in it.
+	/// </summary>
+	static void BuildShadowLevel ()
+	{
+		BuildLevel ();
+		GameObject shadow = Make ("Shadow", GameObject.Find ("BlockA").transform, new Vector3 (-1f, 0.5f, 0f), typeof(BoxCollider), typeof(InvisibleTrigger));
+		shadow.GetComponent<BoxCollider> ().isTrigger = true;
+	}
+
 	static GameObject MakeScroll (string name, Type scroll)
 	{
 		GameObject viewport = Make (name + "Viewport", null, Vector3.zero, typeof(RectTransform));
@@ -184,7 +196,7 @@ public static class Scenes
 		pagedScroll._pageIndicator = MakeIndicator ("ChapterIndicator", 2);
 		pagedScroll._stageName = MakeText ("StageName", null);
 		pagedScroll._stageStatus = MakeText ("StageStatus", null);
-		pagedScroll._mainMenuTextFile = new TextAsset ("{\"stages\":[{\"title\":\"Umbra\"},{\"title\":\"The Village\"},{\"title\":\"The Sanctuary\"}]}");
+		pagedScroll._mainMenuTextFile = new TextAsset ("{\"stages\":[{\"title\":\"Chapters\"},{\"title\":\"The Village\"},{\"title\":\"The Sanctuary\"}]}");
 
 		GameObject shop = MakeScroll ("ShopPanel", typeof(ShopPanel));
 		string[] products = { "UmbraCoin.4500", "UmbraCoin.9500", "UmbraCoin.14000", "UmbraCoin.25000" };

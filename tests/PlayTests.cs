@@ -169,31 +169,29 @@ public class PlayTests : SceneTest
 	[Fact]
 	public void ABlockWithAShadowCountsOnlyWhileALowerBlockIsNotInIt ()
 	{
-		// BlockE stands on the switch; its shadow trigger covers the cell on its left.
-		Block blockE = Scenes.MakeBlock ("BlockE", 1, 0);
-		GameObject shadow = new GameObject ("Shadow", typeof(BoxCollider), typeof(InvisibleTrigger));
-		shadow.GetComponent<BoxCollider> ().isTrigger = true;
-		shadow.transform.SetParent (blockE.transform, false);
-		shadow.transform.localPosition = new Vector3 (-1f, 0.5f, 0f);
-		Find<BlockTrigger> ("Switch")._linkedBlock = blockE;
-		blockE._zOrder = 1;
+		// In chapter 2, BlockA's shadow trigger covers the cell on its left; BlockA stands on the
+		// switch.
+		Scenes.Open ("Level0201");
+		Block blockA = Find<Block> ("BlockA"), blockB = Find<Block> ("BlockB");
+		blockA.transform.position = Scenes.Cell (1, 0);
+		blockA._zOrder = 1;
 		Engine.Frames (3);
-		Assert.False (blockE.isValidInvisibleTrigger ());
-		Assert.True (_blockA.isValidInvisibleTrigger ());
+		Assert.False (blockA.isValidInvisibleTrigger ());
+		Assert.True (blockB.isValidInvisibleTrigger ());
 
-		_blockA._zOrder = 0;
-		_blockA.transform.position = Scenes.Cell (0, 0);
+		blockB._zOrder = 0;
+		blockB.transform.position = Scenes.Cell (0, 0);
 		Engine.Frames (3);
-		Assert.False (blockE.isValidInvisibleTrigger ());
+		Assert.False (blockA.isValidInvisibleTrigger ());
 		Assert.Equal (1000, PlayerPrefs.GetInt ("UmbraCoin"));
 
-		_blockA._zOrder = 2;
+		blockB._zOrder = 2;
 		Engine.Frames (3);
-		Assert.True (blockE.isValidInvisibleTrigger ());
+		Assert.True (blockA.isValidInvisibleTrigger ());
 		Assert.Equal (1100, PlayerPrefs.GetInt ("UmbraCoin"));
 
-		_blockA.transform.position = Scenes.Cell (0, 1);
+		blockB.transform.position = Scenes.Cell (0, 1);
 		Engine.Frames (3);
-		Assert.False (blockE.isValidInvisibleTrigger ());
+		Assert.False (blockA.isValidInvisibleTrigger ());
 	}
 }

@@ -74,7 +74,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Host side: the touches of the frames to come.
+		/// Host side: the touches of the frames to come. As on a device, after each frame a touch
+		/// that began is stationary and one that ended or was cancelled is gone.
 		/// </summary>
 		public static void SetTouches (params Touch[] touches)
 		{
@@ -93,6 +94,7 @@ namespace UnityEngine
 		{
 			__buttonDown = __buttonUp = false;
 			__keysDown.Clear ();
+			__touches = __touches.Where (t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled).Select (t => new Touch { phase = t.phase == TouchPhase.Began ? TouchPhase.Stationary : t.phase, position = t.position }).ToArray ();
 		}
 	}
 
