@@ -70,7 +70,7 @@ public static class Program
 			break;
 		case "scroll":
 			Console.WriteLine (Call (words [1], "StartDrag", null));
-			RectTransform content = Engine.objects.Where (o => o.name == words [1]).Select (o => o.GetComponent<RectTransform> ()).FirstOrDefault ();
+			RectTransform content = GameObject.Find (words [1])?.GetComponent<RectTransform> ();
 			if (content != null)
 				content.anchoredPosition = new Vector2 (content.anchoredPosition.x + Number (words [2]), content.anchoredPosition.y);
 			Engine.Frame ();
