@@ -74,7 +74,7 @@ public static class Program
 			if (content != null)
 				content.anchoredPosition = new Vector2 (content.anchoredPosition.x + Number (words [2]), content.anchoredPosition.y);
 			Engine.Frame ();
-			Console.WriteLine ("moved " + words [1] + " by " + words [2]);
+			Console.WriteLine (content == null ? "nothing moved" : "moved " + words [1] + " by " + words [2]);
 			Console.WriteLine (Call (words [1], "EndDrag", null));
 			break;
 		case "touch":
