@@ -152,8 +152,8 @@ public class PlayTests : SceneTest
 		Assert.True (PlayerPrefs.HasKey ("Level0102"));
 		Assert.True (PlayerPrefs.HasKey ("Chapter01"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("LevelCompleted"));
-		Assert.Equal ("+100 crystals", Find<UnityEngine.UI.Text> ("EndLevelCoinText").text);
-		Assert.Equal ("1100", Find<UnityEngine.UI.Text> ("CoinsText").text);
+		Assert.Equal ("+100 crystals", Text ("EndLevelCoinText"));
+		Assert.Equal ("1100", Text ("CoinsText"));
 
 		Scenes.Open ("Level0101");
 		Drag (Top (1, 1), Top (1, 0));
