@@ -378,7 +378,7 @@ public class Block : MonoBehaviour
 		{
 			// calledFromLinkedBlock stops the partner from rotating this block back, which would
 			// recurse without end.
-			_linkedBlock.Rotate((int)_linkedBlockype, true);
+			_linkedBlock.Rotate((int)_linkedBlockype * rotateDirection, true);
 		}
 		_soundFlag = _soundFlag | (int)AUDIO.ROTATE;
 	}

@@ -64,6 +64,9 @@ public class PlayTests : SceneTest
 		DoubleTap (Top (1, 3));
 		Assert.Equal (1, Find<Block> ("BlockC").GetRotation ());
 		Assert.Equal (1, blockD.GetRotation ());
+		Engine.Frames (20);
+		Find<Block> ("BlockC").Rotate (-1);
+		Assert.Equal (0, blockD.GetRotation ());
 	}
 
 	[Fact]
