@@ -58,14 +58,15 @@ public class PlayTests : SceneTest
 	[Fact]
 	public void PairedBlocksMoveAndTurnTogether ()
 	{
+		Block blockC = Find<Block> ("BlockC");
 		Block blockD = Find<Block> ("BlockD");
 		Drag (Top (0, 3), Top (1, 3));
 		Assert.Equal (Scenes.Cell (4, 3), blockD.transform.position);
 		DoubleTap (Top (1, 3));
-		Assert.Equal (1, Find<Block> ("BlockC").GetRotation ());
+		Assert.Equal (1, blockC.GetRotation ());
 		Assert.Equal (1, blockD.GetRotation ());
 		Engine.Frames (20);
-		Find<Block> ("BlockC").Rotate (-1);
+		blockC.Rotate (-1);
 		Assert.Equal (0, blockD.GetRotation ());
 	}
 
