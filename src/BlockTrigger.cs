@@ -52,14 +52,14 @@ public class BlockTrigger : MonoBehaviour
 			bool sameRotation = ((block.GetRotationType () & _rotationType) != 0);
 			// The check uses an approximate x match here but an exact one in OnTriggerStay, so a
 			// block that just misses may still be caught later as it settles.
-			bool sameYPosition = Mathf.Approximately(block.transform.position.x, base.gameObject.transform.position.x);
-			bool validTigger = block.isValidInvisibleTrigger ();
-			if (sameWithLinkedBlock && sameRotation && sameYPosition && validTigger) 
+			bool sameXPosition = Mathf.Approximately(block.transform.position.x, gameObject.transform.position.x);
+			bool validTrigger = block.isValidInvisibleTrigger ();
+			if (sameWithLinkedBlock && sameRotation && sameXPosition && validTrigger) 
 			{
 				_triggered = true;
 				_blockTriggered = block;
 				_endTrigger.AddTriggeredBlock(-1);
-				Debug.Log("Switch trigger true " + base.name);
+				Debug.Log("Switch trigger true " + name);
 			}
 		}
 	}
@@ -73,28 +73,28 @@ public class BlockTrigger : MonoBehaviour
 			bool sameWithLinkedBlock = block == _linkedBlock;
 			bool sameRotation = ((block.GetRotationType () & _rotationType) != 0);
 			Vector3 blockPosition = block.transform.position;
-			bool sameYPosition = blockPosition.x.Equals(base.gameObject.transform.position.x);
-			bool validTigger = block.isValidInvisibleTrigger ();
-			if (sameWithLinkedBlock && sameRotation && sameYPosition && validTigger) 
+			bool sameXPosition = blockPosition.x.Equals(gameObject.transform.position.x);
+			bool validTrigger = block.isValidInvisibleTrigger ();
+			if (sameWithLinkedBlock && sameRotation && sameXPosition && validTrigger) 
 			{
 				_triggered = true;
 				_blockTriggered = block;
 				_endTrigger.AddTriggeredBlock(-1);
-				Debug.Log("Switch trigger true " + base.name);
+				Debug.Log("Switch trigger true " + name);
 			}
 		}
 		else if(block != null && _triggered)
 		{
 			bool sameWithLast = _blockTriggered == block;
-			bool sameRotation = ((_blockTriggered.GetRotationType () & _rotationType) == 0);
-			bool validTigger = !block.isValidInvisibleTrigger ();
+			bool wrongRotation = ((_blockTriggered.GetRotationType () & _rotationType) == 0);
+			bool invalidTrigger = !block.isValidInvisibleTrigger ();
 			if (sameWithLast)
 			{
-				if (sameRotation || validTigger)
+				if (wrongRotation || invalidTrigger)
 				{
 					_triggered = false;
 					_endTrigger.AddTriggeredBlock(1);
-					Debug.Log ("Switch trigger false " + base.name);
+					Debug.Log ("Switch trigger false " + name);
 				}
 			}
 		}
@@ -113,7 +113,7 @@ public class BlockTrigger : MonoBehaviour
 				_triggered = false;
 				_endTrigger.AddTriggeredBlock(1);
 				_blockTriggered = null;
-				Debug.Log("Switch trigger false " + base.name);
+				Debug.Log("Switch trigger false " + name);
 			}
 		}
 	}
