@@ -141,11 +141,10 @@ public class GameController : MonoBehaviour
 						Vector3 hitPoint = hit1.point;
 
 						//find intersect pos
-						Vector3 drg = _controller._gridTouch.transform.position;
+						Vector3 gridTouchPosition = _controller._gridTouch.transform.position;
 						// Moves the touch plane to the height of the hit, so later drag rays meet
 						// it at the block's surface level.
-						_controller._gridTouch.transform.position = new Vector3(drg.x, hitPoint.y, drg.z);
-						Vector3 localHit = _controller._blockSelected.gameObject.transform.InverseTransformPoint(hitPoint);
+						_controller._gridTouch.transform.position = new Vector3(gridTouchPosition.x, hitPoint.y, gridTouchPosition.z);
 
 						//store the point that the player touch on the block, relative to the block
 						_touchPoint = hitPoint- _controller._blockSelected.gameObject.transform.position;
@@ -363,10 +362,10 @@ public class GameController : MonoBehaviour
 			string currentSceneName = _controller.gameObject.scene.name;
 			// Scene names must be "Level" plus CCLL digits; for example Level0203 gives chapter 2,
 			// level 3. Any other name makes int.Parse throw.
-			int currentSceneBuildIndex = int.Parse(currentSceneName.Replace("Level", string.Empty));
+			int sceneNumber = int.Parse(currentSceneName.Replace("Level", string.Empty));
 
-			int level = currentSceneBuildIndex % 100;
-			int chapter = (currentSceneBuildIndex - level) / 100;
+			int level = sceneNumber % 100;
+			int chapter = (sceneNumber - level) / 100;
 
 			int nextLevel = level + 1;
 

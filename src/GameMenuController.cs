@@ -113,10 +113,10 @@ public class GameMenuController : MenuController
 		if (nextBuildIndex < SceneManager.sceneCountInBuildSettings)
 		{
 			string currentSceneName = gameObject.scene.name;
-			int currentSceneBuildIndex = int.Parse(currentSceneName.Replace("Level", string.Empty));
+			int sceneNumber = int.Parse(currentSceneName.Replace("Level", string.Empty));
 			
-			int level = currentSceneBuildIndex % 100;
-			int chapter = (currentSceneBuildIndex - level) / 100;
+			int level = sceneNumber % 100;
+			int chapter = (sceneNumber - level) / 100;
 
 			int nextLevel = level + 1;
 
@@ -442,10 +442,10 @@ public class GameMenuController : MenuController
 	void GetCurrentLevelValue()
 	{
 		string currentSceneName = gameObject.scene.name;
-		int currentSceneBuildIndex = int.Parse(currentSceneName.Replace("Level", string.Empty));
+		int sceneNumber = int.Parse(currentSceneName.Replace("Level", string.Empty));
 
-		_curentLevel = currentSceneBuildIndex % 100;
-		_curentChapter = (currentSceneBuildIndex - _curentLevel) / 100;
+		_curentLevel = sceneNumber % 100;
+		_curentChapter = (sceneNumber - _curentLevel) / 100;
 	}
 
     public void ShowRatePopup()
