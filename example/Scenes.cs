@@ -27,7 +27,7 @@ public static class Scenes
 			SceneManager.AddToBuildSettings ("MainMenu", BuildMainMenu);
 			SceneManager.AddToBuildSettings ("Cinematic", BuildCinematic);
 			for (int chapter = 1; chapter <= 2; chapter++)
-				for (int level = 1; level <= 9; level++)
+				for (int level = 1; level <= GameValue.levelNumberInChapter; level++)
 					SceneManager.AddToBuildSettings ("Level" + chapter.ToString ("D2") + level.ToString ("D2"), chapter == 1 ? BuildLevel : BuildShadowLevel);
 		}
 		SceneManager.LoadScene (sceneName);

@@ -23,7 +23,7 @@ public class ChapterSelectButton : MonoBehaviour {
 			int stars = 0;
 			// Counts levels 01 to 09 of this chapter with a saved value above 0, e.g. "Level0103";
 			// the object name must be the chapter number.
-			for (int i = 1; i <= 9; ++i) 
+			for (int i = 1; i <= GameValue.levelNumberInChapter; ++i) 
 			{
 				key = "Level" + gameObject.name + i.ToString("D2");
 				if (PlayerPrefs.HasKey (key) && PlayerPrefs.GetInt(key) > 0) 

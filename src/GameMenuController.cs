@@ -451,7 +451,7 @@ public class GameMenuController : MenuController
     public void ShowRatePopup()
     {
         //if we have finished 5 level since the game start, show the rating popup
-        if (__sceneCount == 5 ||  ( _curentLevel == 9 && __sceneCount <= 5))
+        if (__sceneCount == 5 ||  ( _curentLevel == GameValue.levelNumberInChapter && __sceneCount <= 5))
         {
             PopupView view = GetComponent<PopupView>();
             view.OnRatePopUp();
