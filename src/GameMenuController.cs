@@ -337,7 +337,7 @@ public class GameMenuController : MenuController
 	public void SetBackKeyAction(string animationName)
 	{
 		_backKeyAction = animationName;
-		_backKeyCallback = new Action(BackKeyAnimationPlay);
+		_backKeyCallback = BackKeyAnimationPlay;
 	}
 
 	public void SetBackKeyActionOnHintsPopupHide()
@@ -369,13 +369,13 @@ public class GameMenuController : MenuController
 	void SetBackKeyTutorialInternal()
 	{
 		_backKeyAction = "tutorial";
-		_backKeyCallback = new Action(GUI_TutorialNext);
+		_backKeyCallback = GUI_TutorialNext;
 	}
 
 	void SetBackKeyLevelSelect()
 	{
 		_backKeyAction = "level_select";
-		_backKeyCallback = new Action(BackToLevlSelect);
+		_backKeyCallback = BackToLevlSelect;
 	}
 
 	public void BackToLevlSelect()
