@@ -385,8 +385,6 @@ public class Block : MonoBehaviour
 
 	public void PushTo(Vector3 direction)
 	{		
-		Vector3 center = direction;
-
 		// Create rigidbody matrix for collsion check
 		Vector3 translation = transform.position;
 		Vector3 scale = transform.lossyScale;
@@ -395,7 +393,7 @@ public class Block : MonoBehaviour
 		rigidMat.SetTRS (translation, objectRotation, scale);
 		// The direction is scaled by the block's world scale but not rotated, so a unit step moves
 		// one block width along world axes.
-		Vector3 compensation = rigidMat.MultiplyVector(center);
+		Vector3 compensation = rigidMat.MultiplyVector(direction);
 	
 		// Process translate
 		_rigidbodyPosition = _rigidbody.position + compensation;
@@ -412,8 +410,6 @@ public class Block : MonoBehaviour
 			return;
 		}
 
-		Vector3 center = direction;
-
 		// Create rigidbody matrix for collsion check
 		Vector3 translation = transform.position;
 		Vector3 scale = transform.lossyScale;
@@ -421,7 +417,7 @@ public class Block : MonoBehaviour
 		Matrix4x4 rigidMat = Matrix4x4.identity;
 		rigidMat.SetTRS (translation, objectRotation, scale);
 
-		Vector3 compensation = rigidMat.MultiplyVector(center);
+		Vector3 compensation = rigidMat.MultiplyVector(direction);
 		int layerMask = 1 << 11;
 
 		// Collison check and pushable check
@@ -472,7 +468,7 @@ public class Block : MonoBehaviour
 			}
 			else
 			{
-				target [((Block)result.Value).GetInstanceID()] = ((Block)result.Value);
+				target [((Block)result.Value).GetInstanceID()] = result.Value;
 			}
 		}
 		
@@ -512,8 +508,6 @@ public class Block : MonoBehaviour
 			return false;
 		}
 
-		Vector3 center = direction;
-
 		// Create rigidbody matrix for collsion check
 		Vector3 translation = transform.position;
 		Vector3 scale = transform.lossyScale;
@@ -521,7 +515,7 @@ public class Block : MonoBehaviour
 		Matrix4x4 rigidMat = Matrix4x4.identity;
 		rigidMat.SetTRS (translation, objectRotation, scale);
 
-		Vector3 compensation = rigidMat.MultiplyVector(center);
+		Vector3 compensation = rigidMat.MultiplyVector(direction);
 		int layerMask = 1 << 11;
 
 		// 콜리전 체크

@@ -72,8 +72,7 @@ public class BlockTrigger : MonoBehaviour
 		{			
 			bool sameWithLinkedBlock = block == _linkedBlock;
 			bool sameRotation = ((block.GetRotationType () & _rotationType) != 0);
-			Vector3 blockPosition = block.transform.position;
-			bool sameXPosition = blockPosition.x.Equals(gameObject.transform.position.x);
+			bool sameXPosition = block.transform.position.x.Equals(gameObject.transform.position.x);
 			bool validTrigger = block.isValidInvisibleTrigger ();
 			if (sameWithLinkedBlock && sameRotation && sameXPosition && validTrigger) 
 			{

@@ -303,9 +303,7 @@ public class GameMenuController : MenuController
 		_coinsText.text = string.Empty + coin;
 
 		// The end-level text shows the coins earned in place of XX.
-		string endLevelCoin = _endLevelCoinText.text;
-		endLevelCoin = endLevelCoin.Replace("XX", coinEarned.ToString());
-		_endLevelCoinText.text = endLevelCoin;
+		_endLevelCoinText.text = _endLevelCoinText.text.Replace("XX", coinEarned.ToString());
 
 		// The end state is entered last, so the coins are read before this level is marked as won.
 		_gameController.SetState((int)GameValue.GAME_STATE.GAME_STATE_END);
